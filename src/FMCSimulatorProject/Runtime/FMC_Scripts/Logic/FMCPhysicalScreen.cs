@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FMCPhysicalScreen : MonoBehaviour
+{
+    public static FMCPhysicalScreen Instance;
+
+    void Awake() =>
+        Instance = this;
+}
