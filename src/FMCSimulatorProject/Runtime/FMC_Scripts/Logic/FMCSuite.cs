@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A group of FMC pages.
+/// </summary>
+[CreateAssetMenu(fileName = "FMCSuite", menuName = "FMC/Pages/FMCSuite")]
+public class FMCSuite : ScriptableObject { }
