@@ -15,6 +15,7 @@ public class FMCScene
     {
         GameObject fmc = Add("FMC", "FOCUS");
         fmc.AddComponent<FMCScreenRenderer>();
+        // The page manager's Start resets the readers before the controller's Start loads the start page.
         fmc.AddComponent<FMCPageManager>();
         Set(fmc.AddComponent<FMCController>(), "{'startPage': 'INIT A'}");
         fmc.AddComponent<FMCRegex>();

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static T[] LoadAll<T>(string path) where T : Object
         {
             string folder = path.Trim('/') + "/";
-            return Assets().Where(entry => (entry.path + "/").StartsWith(folder) || folder == "/")
+            return Assets().Where(entry => entry.path.StartsWith(folder))
                 .Select(entry => entry.asset).OfType<T>().ToArray();
         }
 
@@ -80,7 +80,7 @@ namespace UnityEngine
         static object Convert(JToken value, Type type)
         {
             if (typeof(Object).IsAssignableFrom(type))
-                return value.Type == JTokenType.Null ? null : Resources.Find((string)value);
+                return Resources.Find((string)value);
             if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
             {
                 Array array = Array.CreateInstance(type.GetElementType(), value.Count());
