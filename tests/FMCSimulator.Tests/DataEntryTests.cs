@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Xunit;
 using static FMCLRButton;
 
@@ -117,7 +118,8 @@ public class DataEntryTests : FMCSceneTest
         finally { Console.SetError(error); }
         FMCProcessedInformation checkedInput = FMCDualValidation.Instance.GetLastSubmissionPendingProcess();
         Assert.Equal(new[] { "KJFK", "EGLL" }, checkedInput.GetGroupByDataType(FMCInputProcessor.FMCDataType.Airport).GetAllStringsFromAllFragments());
-        Assert.Contains("validator announcing processed info.", log.ToString());
+        Assert.Contains("Input cache full (2).\n KJFK from channel: Set_Departure_Arrival\n EGLL from channel", log.ToString().Replace("\r", ""));
+        Assert.Single(Regex.Matches(log.ToString(), "validator announcing processed info."));
     }
 
     [Fact]

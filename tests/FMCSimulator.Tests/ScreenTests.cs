@@ -51,6 +51,8 @@ public class ScreenTests : FMCSceneTest
         Assert.Equal("INIT  2/2", Title);
         Assert.StartsWith("CO RTE", Enter("PREV")[1]);
         Assert.Equal("INIT  1/2", Title);
+        Enter("F-PLN L1 NEXT");
+        Assert.Equal("DEPARTURE  1/1", Title);
     }
 
     [Fact]

@@ -242,7 +242,7 @@ public class FMCDualValidation : MonoBehaviour, IFMCDataValidator
                     awaitedInputIndex = 0;
                 }
 
-                if (awaitedInputs[maxInputCount - 1] != null)
+                if (!string.IsNullOrEmpty(awaitedInputs[maxInputCount - 1]))
                 {
                     string awaitedInputList = $"Input cache full ({awaitedInputs.Length}).";
                     int count;

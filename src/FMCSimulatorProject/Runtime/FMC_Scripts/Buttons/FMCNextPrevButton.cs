@@ -23,7 +23,7 @@ public class FMCNextPrevButton : FMCButton
             FMCPage subpage = FMCController.Instance.GetCurrentPage().GetSubPage();
             FMCPage prevPage = FMCController.Instance.GetCurrentPage().GetPrevPage();
 
-            FMCPage pageToLoadOnNext = (flipDir == FlipDir.Next && subpage != null) ? subpage : prevPage;
+            FMCPage pageToLoadOnNext = (flipDir == FlipDir.Next) ? subpage : prevPage;
 
             switch (flipDir)
             {
