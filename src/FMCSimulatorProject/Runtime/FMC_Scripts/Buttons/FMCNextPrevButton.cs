@@ -28,7 +28,8 @@ public class FMCNextPrevButton : FMCButton
             switch (flipDir)
             {
                 case FlipDir.Next:
-                    FMCScreenRenderer.IncrementPageNumber();
+                    if (subpage != null)
+                        FMCScreenRenderer.IncrementPageNumber();
                     break;
 
                 case FlipDir.Prev:
