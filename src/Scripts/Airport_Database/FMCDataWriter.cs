@@ -20,7 +20,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
     {
         FMCLRButton.FmcFunc channel = _input.GetFMCChannel();
 
-        IFMCQuerier flightplan = FMCFlightplan.instance as IFMCQuerier;
+        IFMCQuerier flightplan = FMCFlightplan.instance;
 
         switch (channel)
         {
@@ -86,10 +86,10 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 Debug.Log("ALTN/CO RTE raw: " + copy);
 
                 MatchCollection matches = Regex.Matches(copy, airportRegex);
-                string matchString1 = matches[0].Value.ToString();
+                string matchString1 = matches[0].Value;
                 Debug.Log(String.Format("ALTN/CO RTE matches: {0} Airport 1 as: \"{1}\"", matches.Count, matchString1));
-                Debug.Log(String.Format("ALTN/CO RTE matches: {0} Airport 2 as: \"{1}\"", matches.Count, matches[1].Value.ToString()));
-                Debug.Log(String.Format("ALTN/CO RTE matches: {0} Airport 3 as: \"{1}\"", matches.Count, matches[2].Value.ToString()));
+                Debug.Log(String.Format("ALTN/CO RTE matches: {0} Airport 2 as: \"{1}\"", matches.Count, matches[1].Value));
+                Debug.Log(String.Format("ALTN/CO RTE matches: {0} Airport 3 as: \"{1}\"", matches.Count, matches[2].Value));
 
                 string[] allAirports = new string[3];
                 for (int i = 0; i < allAirports.Length; i++)
@@ -104,7 +104,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
 
                 matches = Regex.Matches(copy, IDRegex);
                 
-                string matchString2 = matches[0].Value.ToString();
+                string matchString2 = matches[0].Value;
 
                 Debug.Log(String.Format("ALTN/CO RTE matches: {0} ID(s) as: \"{1}\"", matches.Count, matchString2));
 
@@ -303,13 +303,13 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
             return;
         }
 
-        IFMCQuerier flightplan = FMCFlightplan.instance as IFMCQuerier;
-        string departureAirport     = FMCScreenRenderer.Instance.GetKeypadText(); ;
+        IFMCQuerier flightplan = FMCFlightplan.instance;
+        string departureAirport     = FMCScreenRenderer.Instance.GetKeypadText();
 
         if (GlobalFlightData.Instance._flightplanProfile._departureAirport != "")
         {
             Debug.Log("verification request sent for departure runway: " + departureAirport + " from current departure airport: " + GlobalFlightData.Instance._flightplanProfile._departureAirport);
-            AirportsDB.Instance.VerifyData(new FMCQueryRequest(FMCFlightplan.instance as IFMCQuerier, FMCQuerySettings.GetDepRunwayInputSettings(FMCLRButton.FmcFunc.Set_Runway), new string[] { departureAirport, GlobalFlightData.Instance._flightplanProfile._departureAirport }));
+            AirportsDB.Instance.VerifyData(new FMCQueryRequest(FMCFlightplan.instance, FMCQuerySettings.GetDepRunwayInputSettings(FMCLRButton.FmcFunc.Set_Runway), new string[] { departureAirport, GlobalFlightData.Instance._flightplanProfile._departureAirport }));
             
             FMCQueryRequest request = new FMCQueryRequest(flightplan, FMCQuerySettings.GetDepRunwayInputSettings(FMCLRButton.FmcFunc.Set_Runway), new string[] { departureAirport });
             AirportsDB.Instance.VerifyData(request);
