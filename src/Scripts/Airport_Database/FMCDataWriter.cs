@@ -222,10 +222,10 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
                 break;
 
                 case FMCLRButton.FmcFunc.Set_DEP_SID:
-                var DEP_RWY = FMCScreenRenderer.Instance.GetKeypadText();
+                var DEP_SID = FMCScreenRenderer.Instance.GetKeypadText();
 
-                _input.GetFMCReader().SetSubTextAndClear(DEP_RWY);
-                Debug.Log("DEP_RWY SET TO: " + DEP_RWY);
+                _input.GetFMCReader().SetSubTextAndClear(DEP_SID);
+                Debug.Log("DEP_RWY SET TO: " + DEP_SID);
                     break;
 
                 case FMCLRButton.FmcFunc.Set_DEP_SID_TRANS:
@@ -281,7 +281,7 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
     {
         string[] queriedInputs  = result._requestForThisResult.queriedStrings;
 
-        string categoryOneIDCO  = queriedInputs[1] + queriedInputs[2];
+        string altCoRouteID     = queriedInputs[1] + queriedInputs[2];
 
         if (queriedInputs[0] != queriedInputs[2])
         {
@@ -289,10 +289,10 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
             return;
         }
         
-        GlobalFlightData.Instance._flightplanProfile.SetAltCoRouteID(categoryOneIDCO, queriedInputs[1], queriedInputs[2]);
-        FMCScreenRenderer.Instance.GetButtonUIReader(FMCLRButton.FmcFunc.Set_ALTN_CORTE).SetSubTextAndClear(queriedInputs[2] + " / " + categoryOneIDCO);
+        GlobalFlightData.Instance._flightplanProfile.SetAltCoRouteID(altCoRouteID, queriedInputs[1], queriedInputs[2]);
+        FMCScreenRenderer.Instance.GetButtonUIReader(FMCLRButton.FmcFunc.Set_ALTN_CORTE).SetSubTextAndClear(queriedInputs[2] + " / " + altCoRouteID);
 
-        UnityEngine.Debug.Log("Applied ALT CO RTE. DEP: " + queriedInputs[1] + " ARR: " + queriedInputs[2] + ", ID: " + categoryOneIDCO);
+        UnityEngine.Debug.Log("Applied ALT CO RTE. DEP: " + queriedInputs[1] + " ARR: " + queriedInputs[2] + ", ID: " + altCoRouteID);
     }
 
     protected virtual void WriteToDepartureRunway(FMCProcessedInformation _input)
@@ -304,14 +304,14 @@ public class FMCDataWriter : MonoBehaviour, IFMCQuerier
         }
 
         IFMCQuerier flightplan = FMCFlightplan.instance;
-        string departureAirport     = FMCScreenRenderer.Instance.GetKeypadText();
+        string departureRunway      = FMCScreenRenderer.Instance.GetKeypadText();
 
         if (GlobalFlightData.Instance._flightplanProfile._departureAirport != "")
         {
-            Debug.Log("verification request sent for departure runway: " + departureAirport + " from current departure airport: " + GlobalFlightData.Instance._flightplanProfile._departureAirport);
-            AirportsDB.Instance.VerifyData(new FMCQueryRequest(FMCFlightplan.instance, FMCQuerySettings.GetDepRunwayInputSettings(FMCLRButton.FmcFunc.Set_Runway), new string[] { departureAirport, GlobalFlightData.Instance._flightplanProfile._departureAirport }));
+            Debug.Log("verification request sent for departure runway: " + departureRunway + " from current departure airport: " + GlobalFlightData.Instance._flightplanProfile._departureAirport);
+            AirportsDB.Instance.VerifyData(new FMCQueryRequest(FMCFlightplan.instance, FMCQuerySettings.GetDepRunwayInputSettings(FMCLRButton.FmcFunc.Set_Runway), new string[] { departureRunway, GlobalFlightData.Instance._flightplanProfile._departureAirport }));
             
-            FMCQueryRequest request = new FMCQueryRequest(flightplan, FMCQuerySettings.GetDepRunwayInputSettings(FMCLRButton.FmcFunc.Set_Runway), new string[] { departureAirport });
+            FMCQueryRequest request = new FMCQueryRequest(flightplan, FMCQuerySettings.GetDepRunwayInputSettings(FMCLRButton.FmcFunc.Set_Runway), new string[] { departureRunway });
             AirportsDB.Instance.VerifyData(request);
             return;
         }
