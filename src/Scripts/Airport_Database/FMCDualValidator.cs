@@ -216,10 +216,6 @@ public class FMCDualValidation : MonoBehaviour, IFMCDataValidator
 
                     verificationFailed = true;
 
-                    object prevInput = lastSubmissionPendingProcess.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment.previousInput;
-                    object group = lastSubmissionPendingProcess.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment.corresponingLRButton;
-
-
                     string[] FMCKeypadHistory = lastSubmissionPendingProcess.fMCProcessedinputGroups[0].processedInputs[0]._ProcessedFragment.FMCScreenUIElement.subInputHistory.ToArray();
                     string keypadLastInput = FMCKeypadHistory[FMCKeypadHistory.Length - 2];
 

@@ -22,8 +22,6 @@ public static class FMCInputProcessor
         FMCScreenUIElement reader = FMCScreenUIElement.GetUIReader(button.GetFMCLRID());
         FMCInputFragment fragment = new FMCInputFragment
         {
-            previousInput = reader.GetSubText(),
-            corresponingLRButton = button,
             FMCScreenUIElement = reader,
             insertedKeypad = keypad
         };

@@ -48,12 +48,10 @@ public class FMCFragmentProcess
 }
 
 /// <summary>
-/// The entry that a fragment came from: the scratchpad, its line key and reader, and the value shown before.
+/// The entry that a fragment came from: the scratchpad and the reader of its line key.
 /// </summary>
 public class FMCInputFragment
 {
-    public string previousInput;
-    public FMCLRButton corresponingLRButton;
     public FMCScreenUIElement FMCScreenUIElement;
     public string insertedKeypad;
 }
