@@ -69,9 +69,6 @@ public class FMCPageManager : MonoBehaviour
             reader.SetReaderFromPage();
             SetReadersTextSettingsFromPage(fMCpage);
 
-            var text = reader.GetMainText();
-            text.ToCharArray();
-
             if (reader.GetIsNested())
                 reader.SetEmptySubText();
             else reader.SetReaderFromPage();
@@ -115,9 +112,6 @@ public class FMCPageManager : MonoBehaviour
         {
             reader.SetReaderFromPage();
             SetReadersTextSettingsFromPage(_FMCpage);
-
-            var text = reader.GetMainText();
-            text.ToCharArray();
 
             if (reader.GetIsNested())
                 reader.SetEmptySubText();
